@@ -43,8 +43,7 @@ public class enemyTank : MonoBehaviour{
 		if(tankState == 2)
 			goToPlayer();
 		if(tankState == 3){
-			// The turn direction is rolled again every frame; rotateSpeed is set but tankTurn does
-			// not read it.
+			// The turn direction and speed are rolled again every frame; tankTurn turns by rotateSpeed.
 			int num = Random.Range(1,3);
 			if(num == 1)
 				rotateSpeed = Random.Range(-45f, -25f);
@@ -96,7 +95,7 @@ public class enemyTank : MonoBehaviour{
 	
 	public virtual void  tankTurn (){
 		if(Time.time <= startChangeTime + rateTime){
-			transform.Rotate(0, 1 * Time.deltaTime, 0);
+			transform.Rotate(0, rotateSpeed * Time.deltaTime, 0);
 			transform.Translate(3 * transform.forward * Time.deltaTime, Space.World);
 		}else{
 			canChangeState = true;

@@ -166,6 +166,33 @@ public class playerTank : MonoBehaviour{
 		}
 	}
 	
+	public virtual void  Update (){
+		touchControll();
+		// A shot goes out once fireRate has passed since the last one; after fireCishuLimit shots the
+		// gun waits a reload pause of 1 second.
+		if(fireBullet){
+			fireBullet = false;
+			if(!(Time.time <= fireTime + fireRate)){
+				fireRate = 0.2f;
+				fireTime = Time.time;
+				fireCishu++;
+				firePovit.animation.Stop();
+				firePovit.animation.Play();
+				AudioSource.PlayClipAtPoint(soundFire,transform.position,1);
+				Instantiate(this.bullet, tankUp.transform.position + tankUp.transform.TransformDirection(new Vector3(0, 0, 3)), tankUp.transform.rotation);
+				if(fireCishu >= fireCishuLimit){
+					fireRate = 1;
+					fireCishu = 0;
+				}
+			}
+		}
+		// Each laser shot spends one saved charge.
+		if(fireLaser){
+			fireLaser = false;
+			PlayerPrefs.SetInt("laser", PlayerPrefs.GetInt("laser") - 1);
+		}
+	}
+	
 	public virtual void  LaserFinish (){
 		fireLaser = true;
 		laserLine1.active = false;

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+
+public class UI : MonoBehaviour{
+	public int allEnemy;
+}
