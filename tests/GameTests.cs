@@ -181,12 +181,12 @@ public class GameTests {
 
 	[Fact]
 	public void FinishedEffectsAndTheHintAreRemoved() {
-		Battle();
+		Battle(("buyeddamage", 1));
 		Run("touch rightScreen ended", "wait 0.6");
-		Assert.True(Count("beHit") > 0);
+		Assert.True(Count("beHit") > 0 && Count("beDestroy") > 0);
 		Assert.False(Find("hint").GetComponent<Animation>().isPlaying);
 		Run("wait 1.5");
-		Assert.Equal(0, Count("beHit"));
+		Assert.Equal(0, Count("beHit") + Count("beDestroy"));
 		Assert.True(Find("hint").GetComponent<Animation>().isPlaying);
 		Assert.DoesNotContain("destroy all enemies!", Run("wait 6"));
 	}
