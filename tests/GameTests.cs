@@ -22,9 +22,13 @@ public class GameTests {
 		return Run("click buttonStartScreenPlay", "click buttonPlay");
 	}
 
+	static void EnemiesAway() {
+		foreach (var n in new[] { "enemyTank1", "enemyTank2", "enemyTank3" }) Find(n).transform.position = new Vector3(0, 0, 500);
+	}
+
 	/// <summary>Moves a thing straight ahead of the player, and the enemies out of range.</summary>
 	static void Ahead(string name) {
-		foreach (var n in new[] { "enemyTank1", "enemyTank2", "enemyTank3" }) Find(n).transform.position = new Vector3(0, 0, 500);
+		EnemiesAway();
 		Find(name).transform.position = new Vector3(0, 0, 10);
 	}
 
@@ -121,8 +125,7 @@ public class GameTests {
 
 	static int ShotsInARow(params (string, int)[] prefs) {
 		Battle(prefs);
-		Ahead("wall");
-		Find("wall").transform.position = new Vector3(0, 0, 500);
+		EnemiesAway();
 		Run("touch rightScreen ended", "wait 0.25", "touch rightScreen ended", "wait 0.25", "touch rightScreen ended", "wait 0.25", "touch rightScreen ended");
 		return Count("bullet");
 	}
