@@ -15,7 +15,7 @@ public class totalCoinsDisplay : MonoBehaviour {
 	}
 	
 	public virtual void checkCoins () {
-		((exSpriteFont)                                                   GetComponent(typeof(exSpriteFont))                                                  ).text = "total coins : " + PlayerPrefs.GetInt ("totalcoins");
+		GetComponent<exSpriteFont>().text = "total coins : " + PlayerPrefs.GetInt ("totalcoins");
 	}
 	
 	public virtual void Main () {}

@@ -154,7 +154,6 @@ public sealed class GameObject : Object {
 		return c;
 	}
 	public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
-	public Component GetComponent(System.Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 	public void SetActiveRecursively(bool state) {
 		active = state;
 		foreach (Transform t in transform) t.gameObject.SetActiveRecursively(state);
@@ -171,7 +170,6 @@ public class Component : Object {
 	public Rigidbody rigidbody => GetComponent<Rigidbody>();
 	public AudioSource audio => GetComponent<AudioSource>();
 	public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-	public Component GetComponent(System.Type type) => gameObject.GetComponent(type);
 
 	internal Component CopyTo(GameObject owner) {
 		var c = (Component)MemberwiseClone();
