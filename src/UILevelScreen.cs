@@ -17,8 +17,7 @@ public class UILevelScreen : MonoBehaviour{
 	private Ray buttonray;
 	private RaycastHit buttonhit;
 	public virtual void  Start (){
-		bool myNewRecordOn = true;
-		if(newRecordOn == myNewRecordOn)
+		if(newRecordOn)
 			newRecordDisplay.active = true;
 		else
 			newRecordDisplay.active = false;
@@ -26,8 +25,8 @@ public class UILevelScreen : MonoBehaviour{
 		if(PlayerPrefs.GetInt("biggestLevel") == 0)
 			PlayerPrefs.SetInt("biggestLevel", 1);
 		levelNum = PlayerPrefs.GetInt("biggestLevel");
-		(levelNumDisplay.GetComponent<exSpriteFont>()).text = levelNum.ToString();
-		(bestScoreDisplay.GetComponent<exSpriteFont>()).text = "best score:" + PlayerPrefs.GetInt("bestscore");      
+		levelNumDisplay.GetComponent<exSpriteFont>().text = levelNum.ToString();
+		bestScoreDisplay.GetComponent<exSpriteFont>().text = "best score:" + PlayerPrefs.GetInt("bestscore");      
 	}
 	
 	public virtual void  Update (){
@@ -43,13 +42,13 @@ public class UILevelScreen : MonoBehaviour{
 					levelNum = 1;
 				else{
 					levelNum--;
-					(levelNumDisplay.GetComponent<exSpriteFont>()).text = levelNum.ToString();
+					levelNumDisplay.GetComponent<exSpriteFont>().text = levelNum.ToString();
 				}
 			}
 			if(buttonhit.collider == buttonLevelRight.collider){
 				if(levelNum + 1 <= PlayerPrefs.GetInt("biggestLevel")){
 					levelNum++;
-					(levelNumDisplay.GetComponent<exSpriteFont>()).text = levelNum.ToString();
+					levelNumDisplay.GetComponent<exSpriteFont>().text = levelNum.ToString();
 				}
 				print("+1");
 			}
