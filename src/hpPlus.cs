@@ -19,7 +19,7 @@ public class hpPlus : MonoBehaviour{
 			Invoke("setFontOff", 1);
 		}
 		if(aniStart){
-			gameObject.transform.localPosition = gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x , gameObject.transform.localPosition.y + 0.2f * Time.deltaTime, gameObject.transform.localPosition.z);
+			gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x , gameObject.transform.localPosition.y + 0.2f * Time.deltaTime, gameObject.transform.localPosition.z);
 		}
 	}
 	
