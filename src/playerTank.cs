@@ -49,11 +49,10 @@ public class playerTank : MonoBehaviour{
 	/// fires when released; the laser button fires the laser.
 	/// </summary>
 	public virtual void  touchControll (){
-		int x;
-		for(x = 0; x < Input.touchCount; x++)
+		for(int x = 0; x < Input.touchCount; x++)
 		{
 			Ray ray = Camera.main.ScreenPointToRay(new Vector3(Input.touches[x].position.x, Input.touches[x].position.y, 0));
-			RaycastHit hit = new RaycastHit();
+			RaycastHit hit;
 			// The ray reaches at most 20 units. A touch that hits nothing leaves hit.collider
 			// null, which matches none of the buttons.
 			Physics.Raycast(ray, out hit, 20);
@@ -107,9 +106,9 @@ public class playerTank : MonoBehaviour{
 			}
 			if(hit.collider == rightScreen.collider){
 				if(touchRotateVector.x > 2)
-					tankUp.transform.Rotate(0, 1 * Time.deltaTime * touchRotateVector.x, 0);
+					tankUp.transform.Rotate(0, Time.deltaTime * touchRotateVector.x, 0);
 				if(touchRotateVector.x < -2)
-					tankUp.transform.Rotate(0, 1 * -Time.deltaTime* -touchRotateVector.x, 0);
+					tankUp.transform.Rotate(0, -Time.deltaTime * -touchRotateVector.x, 0);
 			}
 			//fire
 			if(Input.touches[x].phase == TouchPhase.Ended && hit.collider == rightScreen.collider){
@@ -132,7 +131,7 @@ public class playerTank : MonoBehaviour{
 		fireRate = 0.2f;
 		fireCishu = 0;
 		// Setting the last fire time back by one interval lets the first shot go out at once.
-		fireTime = 0 - fireRate;
+		fireTime = -fireRate;
 		if(PlayerPrefs.GetInt("buyedhp") == 1)
 			playerTankHp = 300;
 		else
