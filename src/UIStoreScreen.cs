@@ -146,6 +146,4 @@ public class UIStoreScreen : MonoBehaviour {
 	if(itemNum==8)
 			item8All.gameObject.SetActiveRecursively(true);
 	}
-	
-	public virtual void Main () {}
 }

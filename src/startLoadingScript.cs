@@ -16,6 +16,4 @@ public class startLoadingScript : MonoBehaviour {
 	
 	public virtual void Update () {
 	}
-	
-	public virtual void Main () {}
 }

@@ -17,6 +17,4 @@ public class totalCoinsDisplay : MonoBehaviour {
 	public virtual void checkCoins () {
 		GetComponent<exSpriteFont>().text = "total coins : " + PlayerPrefs.GetInt ("totalcoins");
 	}
-	
-	public virtual void Main () {}
 }
